@@ -1,0 +1,47 @@
+using UnityEngine;
+
+public class ScreenFader : MonoBehaviour {
+
+		UnityEngine.UI.Image image;
+
+	/// <summary>
+	/// Both colours are white and differ only in alpha, so the image fades in and then out.
+	/// </summary>
+	Color32 colorWhite = new Color32 (255, 255, 255, 0);
+	Color32 colorBlack = new Color32 (255, 255, 255, 255);
+	public string nextLevelName;
+	public float fadeSpeed = 1.5f;
+	public float showLogoDelay = 5;
+	bool up = true;
+
+	void Awake ()
+	{
+		image = GetComponent<UnityEngine.UI.Image> ();
+		image.color = colorWhite;
+
+		// Fades in until showLogoDelay seconds have passed, then fades out.
+		Invoke("ShowLogo",showLogoDelay);
+	}
+
+	void ShowLogo()
+	{
+		up = false;
+	}
+		
+	void Update ()
+	{
+		if (up)
+		{
+			image.color = Color32.Lerp (image.color, colorBlack, fadeSpeed * Time.time);
+		}
+		else
+		{
+			image.color = Color32.Lerp (image.color, colorWhite, fadeSpeed * Time.time);
+
+			// The next level loads only once alpha is near zero and a level name is set.
+			if(image.color.a <= 0.01f && nextLevelName != null && !nextLevelName.Equals(string.Empty))
+				Application.LoadLevel(nextLevelName);
+		}
+
+	}
+}
