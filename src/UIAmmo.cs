@@ -1,0 +1,7 @@
+/// <summary>
+/// What an AmmoUI shows.
+/// </summary>
+public enum UIAmmo
+{
+    rifle, grenade, kit
+}
