@@ -75,8 +75,8 @@ public class WorldTests : GameTest
         Get<CharacterMotor>("Player").Grenade.Ammo = 3;
         Game.fillKit.fillAmount = 0.5f;
         var o = Run("wait 0.1");
-        Assert.Contains("RifleAmmoUI: 12", o);
-        Assert.Contains("GrenadeAmmoUI: 3", o);
+        Assert.Contains("RifleAmmoUI: 12\n", o);
+        Assert.Contains("GrenadeAmmoUI: 3\n", o);
         Assert.Equal(0.5, Get<AmmoUI>("KitUI").kit.fillAmount);
     }
 
