@@ -48,8 +48,9 @@ public static class Program
                     var obj = Find(w[1]);
                     var other = Find(w[2]);
                     var body = other.GetComponent<Rigidbody>();
+                    var way = obj.transform.position - other.transform.position;
                     if (body && w.Length > 3)
-                        body.velocity = (obj.transform.position - other.transform.position) / (obj.transform.position - other.transform.position).magnitude * float.Parse(w[3], CultureInfo.InvariantCulture);
+                        body.velocity = way / way.magnitude * float.Parse(w[3], CultureInfo.InvariantCulture);
                     obj.SendMessage("OnCollisionEnter", new Collision(other.GetComponent<Collider>()), SendMessageOptions.DontRequireReceiver);
                     break;
                 case "key":

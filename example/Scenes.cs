@@ -216,9 +216,10 @@ public static class Scenes
         });
 
         // The buildings, their zones and the car's stands.
-        foreach (var building in new[] { ShopName.GasSt, ShopName.Hospital, ShopName.RepairSt, ShopName.Police, ShopName.CityHall, ShopName.GunShop })
+        foreach (var (name, building) in new[] { ("GasStation", ShopName.GasSt), ("Hospital", ShopName.Hospital), ("RepairStation", ShopName.RepairSt),
+            ("Police", ShopName.Police), ("CityHall", ShopName.CityHall), ("GunShop", ShopName.GunShop) })
         {
-            var point = Box(building.ToString().Replace("St", "Station"), null, 0, 0, -50, 4, 4, 4, true).AddComponent<ShopPoint>();
+            var point = Box(name, null, 0, 0, -50, 4, 4, 4, true).AddComponent<ShopPoint>();
             point.buildName = building;
             point.sj = sticks;
         }
