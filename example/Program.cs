@@ -42,10 +42,10 @@ public static class Program
                     break;
                 case "enter":
                 case "exit":
-                    Find(w[1]).SendMessage(w[0] == "enter" ? "OnTriggerEnter" : "OnTriggerExit", Find(w[2]).GetComponent<Collider>(), SendMessageOptions.DontRequireReceiver);
+                    Active(w[1]).SendMessage(w[0] == "enter" ? "OnTriggerEnter" : "OnTriggerExit", Find(w[2]).GetComponent<Collider>(), SendMessageOptions.DontRequireReceiver);
                     break;
                 case "hit":
-                    var obj = Find(w[1]);
+                    var obj = Active(w[1]);
                     var other = Find(w[2]);
                     var body = other.GetComponent<Rigidbody>();
                     var way = obj.transform.position - other.transform.position;
@@ -68,6 +68,13 @@ public static class Program
     }
 
     static GameObject Find(string name) => Engine.Find(name) ?? throw new ArgumentException("no object " + name);
+
+    /// <summary>A collider of a switched-off object takes no part in physics.</summary>
+    static GameObject Active(string name)
+    {
+        var go = Find(name);
+        return go.activeInHierarchy ? go : throw new ArgumentException(name + " is switched off");
+    }
 
     /// <summary>The value as the receiving method takes it: a scene object, one of its components, a number, a flag or text.</summary>
     static object Argument(GameObject target, string message, string value)

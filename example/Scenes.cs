@@ -268,7 +268,7 @@ public static class Scenes
         savePoint.spawnPoint = Point("SavePointSpawn", 100, 0, 32, 0);
         var final = Box("FinalTrigger", null, 160, 0, 40, 4, 4, 4, true).AddComponent<FinalTrigger>();
         final.enemies = new[] { game.sectorsMis3Enemy[0].GetComponentInChildren<CharacterMotor>() };
-        final.active = new[] { Go("Ending", null, false), Timer("ReloadTimer", false, (TimedObjectActivator.Action.ReloadLevel, null, 5)) };
+        final.active = new[] { Go("Ending", null, false), Timer("ReloadTimer", false, (TimedObjectActivator.Action.ReloadLevel, null, 10)) };
         final.deactive = new[] { tps };
         final.cross = shop.TPCamera;
         final.panel = Go("FinalPanel", canvas, false);

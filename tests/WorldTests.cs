@@ -93,6 +93,8 @@ public class WorldTests : GameTest
         Assert.NotNull(Find("Explosion(Clone)"));
         Run("wait 5.1");
         Assert.Null(Find("Explosion(Clone)"));
+        Assert.StartsWith("error:", Run("hit Barrel Car 5"));
+        Assert.NotEqual(0, Game.car.Health);
     }
 
     [Fact]
@@ -153,6 +155,7 @@ public class WorldTests : GameTest
         Assert.False(Find("Sector1Gate").activeSelf);
         Assert.Contains("[analytics] sector_2_reached", o);
         Assert.False(Find("Sector2Zone").activeSelf);
+        Assert.Equal("error: Sector2Zone is switched off", Run("enter Sector2Zone Player").Trim());
     }
 
     [Fact]
@@ -172,7 +175,8 @@ public class WorldTests : GameTest
         o = Run("send GameOver FinalMenu");
         Assert.True(Find("GameMenu").activeSelf);
         Assert.Contains("[sound] menu_theme", o);
-        Assert.Contains("[scene] level_1", Run("wait 5"));
+        Assert.DoesNotContain("[scene]", Run("wait 9"));
+        Assert.Contains("[scene] level_1", Run("wait 1"));
     }
 
     [Fact]
