@@ -352,18 +352,17 @@ public static class Scenes
         return slider;
     }
 
-    static AudioSource Sound(string name, GameObject parent, string clip)
+    static AudioSource Sound(string name, GameObject parent, string clip, float seconds = 1)
     {
         var source = Go(name, parent).AddComponent<AudioSource>();
-        source.clip = Clip(clip);
+        source.clip = Clip(clip, seconds);
         return source;
     }
 
     static void Music(GameObject go)
     {
         var music = go.AddComponent<AudioManager>();
-        music.menuMusic = Sound("MenuMusic", go, "menu_theme");
-        music.menuMusic.clip = Clip("menu_theme", 60);
+        music.menuMusic = Sound("MenuMusic", go, "menu_theme", 60);
         music.inGameMusic = Sound("InGameMusic", go, "track_1");
         music.reload = Sound("Reload", go, "reload");
         music.click = Sound("Click", go, "click");
