@@ -102,17 +102,17 @@ public class GameManager : MonoBehaviour
 
         foreach (var sector in sectors)
         {
-            countEnMis0 += sector.GetComponentsInChildren<CharacterMotor>().Length;
+            countEnMis0 += sector.GetComponentsInChildren<CharacterMotor>(true).Length;
         }
 
         foreach (var sectorE in sectorsMis3Enemy)
         {
-            countEnMis3 += sectorE.GetComponentsInChildren<CharacterMotor>().Length;
+            countEnMis3 += sectorE.GetComponentsInChildren<CharacterMotor>(true).Length;
         }
 
-        countEnMis1 = sectorMis1.GetComponentsInChildren<CharacterMotor>().Length;
-        countEnMis2 = sectorMis2.GetComponentsInChildren<CharacterMotor>().Length;
-        countEnSec = secretSector.GetComponentsInChildren<CharacterMotor>().Length;
+        countEnMis1 = sectorMis1.GetComponentsInChildren<CharacterMotor>(true).Length;
+        countEnMis2 = sectorMis2.GetComponentsInChildren<CharacterMotor>(true).Length;
+        countEnSec = secretSector.GetComponentsInChildren<CharacterMotor>(true).Length;
 
 
         savePanel.GetComponentInChildren<Text>().text = "Loading...";
@@ -420,7 +420,7 @@ public class GameManager : MonoBehaviour
                     player.Health = player.MaxHealth;
                 }
 
-                if (sKit.currentCountUse == 0)
+                if (sKit.currentCountUse == 0 && bKit.currentCountUse == 0)
                 {
                     kitIcon.SetActive(false);
                 }
@@ -437,7 +437,7 @@ public class GameManager : MonoBehaviour
                     player.Health = player.MaxHealth;
                 }
 
-                if (bKit.currentCountUse == 0)
+                if (bKit.currentCountUse == 0 && sKit.currentCountUse == 0)
                 {
                     kitIcon.SetActive(false);
                 }

@@ -60,6 +60,7 @@ public class Item : MonoBehaviour
             else if (item == ItemObject.Ammo)
             {
                 WeaponDescription[] arRef = other.GetComponent<CharacterMotor>().Weapons;
+                bool collected = false;
                 foreach (WeaponDescription w in arRef)
                 {
                     Gun g = w.Item.GetComponent<Gun>();
@@ -79,8 +80,13 @@ public class Item : MonoBehaviour
                         }
 
                         Destroy(gameObject);
+                        collected = true;
                     }
                 }
+
+                // No carried gun takes this ammo: the pickup stays, silently.
+                if (!collected)
+                    return;
             }
             else
             {

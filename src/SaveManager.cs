@@ -466,6 +466,10 @@ public class SaveManager : MonoBehaviour
 
         foreach (Saving save in saveObjs)
         {
+            // A null entry keeps its ID but has no object to switch.
+            if (save.obj == null)
+                continue;
+
             if (save.active)
             {
                 save.obj.SetActive(true);

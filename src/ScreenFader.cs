@@ -32,11 +32,11 @@ public class ScreenFader : MonoBehaviour {
 	{
 		if (up)
 		{
-			image.color = Color32.Lerp (image.color, colorBlack, fadeSpeed * Time.time);
+			image.color = Color.Lerp (image.color, colorBlack, fadeSpeed * Time.deltaTime);
 		}
 		else
 		{
-			image.color = Color32.Lerp (image.color, colorWhite, fadeSpeed * Time.time);
+			image.color = Color.Lerp (image.color, colorWhite, fadeSpeed * Time.deltaTime);
 
 			// The next level loads only once alpha is near zero and a level name is set.
 			if(image.color.a <= 0.01f && nextLevelName != null && !nextLevelName.Equals(string.Empty))

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using System.Runtime.Serialization.Formatters.Binary;
 using CoverShooter;
 using UnityEngine;
@@ -46,8 +47,9 @@ public class LevelTests : GameTest
         Level();
         Game.curMis = mission;
         Game.mTaked = false;
-        var o = Run("enter Police Player", "send GameManager Take", "send GameManager Return");
+        var o = Run("enter Police Player", "send GameManager Take", "send GameManager Return", "wait 1");
         Assert.Contains("[analytics] start_mission_" + mission, o);
+        Assert.Equal((mission, 0), (Game.curMis, Game.coins));
         Assert.Equal(mission != 3, Find("SectorMis" + mission).activeSelf);
         o = Run("send " + bandit + " Deal 100", "wait 8");
         Assert.Equal((1 + reward, mission + 1), (Game.coins, Game.curMis));
@@ -108,6 +110,18 @@ public class LevelTests : GameTest
         Assert.False(Get<CharacterMotor>("Bandit1").IsAlive);
         Assert.False(Find("RifleAmmoItem").activeSelf);
         Assert.Contains("SuccessText: Next mission is waiting for you at the police station.", o);
+    }
+
+    [Fact]
+    public void A_null_entry_in_the_saved_objects_leaves_the_others_restored()
+    {
+        var level = typeof(Scenes).GetMethod("Level", BindingFlags.NonPublic | BindingFlags.Static);
+        Engine.AddScene("level_missing", () => { level.Invoke(null, null); Get<SaveManager>("GameManager").objects.Insert(0, null); });
+        Engine.Load("level_missing");
+        Run("wait 1", "enter RifleAmmoItem Player", "enter Hospital Player", "send GameManager SaveGame", "send GameManager Return");
+        var o = Run("key R", "wait 1");
+        Assert.DoesNotContain("[error]", o);
+        Assert.False(Find("RifleAmmoItem").activeSelf);
     }
 
     [Fact]

@@ -12,9 +12,13 @@ public class MenuTests : GameTest
     public void The_splash_fades_in_then_out_and_loads_the_menu()
     {
         Engine.Load("logo");
-        Assert.DoesNotContain("[scene] menu", Run("wait 2.9"));
-        Assert.Equal(1, Get<Image>("Logo").color.a, 2);
-        Assert.Contains("[scene] menu", Run("wait 0.2"));
+        Run("wait 0.5");
+        Assert.InRange(Get<Image>("Logo").color.a, 0.4f, 0.7f);
+        Assert.DoesNotContain("[scene] menu", Run("wait 2.4"));
+        Assert.InRange(Get<Image>("Logo").color.a, 0.98f, 1f);
+        Assert.DoesNotContain("[scene] menu", Run("wait 1"));
+        Assert.InRange(Get<Image>("Logo").color.a, 0.1f, 0.5f);
+        Assert.Contains("[scene] menu", Run("wait 2.2"));
     }
 
     [Fact]

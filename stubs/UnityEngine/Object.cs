@@ -92,16 +92,19 @@ namespace UnityEngine
         public T AddComponent<T>() where T : Component, new() => Attach(new T());
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
         public Component GetComponent(Type type) => components.FirstOrDefault(type.IsInstanceOfType);
-        public T GetComponentInChildren<T>() => GetComponentsInChildren<T>().FirstOrDefault();
+        public T GetComponentInChildren<T>() => Children<T>(false).FirstOrDefault();
 
-        /// <summary>The object itself always, then its children that are active themselves.</summary>
-        public T[] GetComponentsInChildren<T>()
+        /// <summary>As in Unity: nothing from an object that is inactive in the hierarchy, unless includeInactive.</summary>
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false) => includeInactive || activeInHierarchy ? Children<T>(includeInactive).ToArray() : new T[0];
+
+        /// <summary>The object itself always, then its children that are active themselves (all of them with includeInactive).</summary>
+        List<T> Children<T>(bool includeInactive)
         {
             var found = components.OfType<T>().ToList();
             foreach (var child in transform.children)
-                if (child.gameObject.activeSelf)
-                    found.AddRange(child.gameObject.GetComponentsInChildren<T>());
-            return found.ToArray();
+                if (includeInactive || child.gameObject.activeSelf)
+                    found.AddRange(child.gameObject.Children<T>(includeInactive));
+            return found;
         }
 
         public bool CompareTag(string t) => tag == t;
