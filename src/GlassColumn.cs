@@ -5,18 +5,18 @@ public class GlassColumn : MonoBehaviour
     public AudioClip glassHit;
     public GameObject brokenGl;
     public DropBeam db;
-    AudioSource sour;
+    AudioSource source;
 
     bool dead;
 
     void Awake()
     {
-        sour = GetComponent<AudioSource>();
+        source = GetComponent<AudioSource>();
     }
 
     void OnHit()
     {
-        sour.PlayOneShot(glassHit);
+        source.PlayOneShot(glassHit);
     }
 
     void OnDead(bool money)

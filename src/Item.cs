@@ -59,9 +59,9 @@ public class Item : MonoBehaviour
             }
             else if (item == ItemObject.Ammo)
             {
-                WeaponDescription[] arRef = other.GetComponent<CharacterMotor>().Weapons;
+                WeaponDescription[] weapons = other.GetComponent<CharacterMotor>().Weapons;
                 bool collected = false;
-                foreach (WeaponDescription w in arRef)
+                foreach (WeaponDescription w in weapons)
                 {
                     Gun g = w.Item.GetComponent<Gun>();
                     // Matches on the enum name, so the gun Name must be exactly "Rifle" or

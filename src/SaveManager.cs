@@ -230,14 +230,14 @@ public class SaveManager : MonoBehaviour
     /// </summary>
     public void CreateSaveList()
     {
-        int a = 0;
+        int id = 0;
         foreach (CharacterMotor cm in enemies)
         {
             // For enemies the alive flag is always true, which marks the entry as motor-backed.
             // active holds the current IsAlive.
-            Saving save = new Saving(a, cm.IsAlive, true, cm.gameObject, cm);
+            Saving save = new Saving(id, cm.IsAlive, true, cm.gameObject, cm);
             saveObjs.Add(save);
-            a++;
+            id++;
         }
 
         foreach (GameObject go in objects)
@@ -250,9 +250,9 @@ public class SaveManager : MonoBehaviour
             else act = false;
             // A null entry in objects is still given an ID, with active false, so later IDs do not
             // shift.
-            Saving save = new Saving(a, act, false, go, null);
+            Saving save = new Saving(id, act, false, go, null);
             saveObjs.Add(save);
-            a++;
+            id++;
         }
     }
 

@@ -7,8 +7,8 @@ public class ScreenFader : MonoBehaviour {
 	/// <summary>
 	/// Both colours are white and differ only in alpha, so the image fades in and then out.
 	/// </summary>
-	Color32 colorWhite = new Color32 (255, 255, 255, 0);
-	Color32 colorBlack = new Color32 (255, 255, 255, 255);
+	Color32 colorTransparent = new Color32 (255, 255, 255, 0);
+	Color32 colorOpaque = new Color32 (255, 255, 255, 255);
 	public string nextLevelName;
 	public float fadeSpeed = 1.5f;
 	public float showLogoDelay = 5;
@@ -17,7 +17,7 @@ public class ScreenFader : MonoBehaviour {
 	void Awake ()
 	{
 		image = GetComponent<UnityEngine.UI.Image> ();
-		image.color = colorWhite;
+		image.color = colorTransparent;
 
 		// Fades in until showLogoDelay seconds have passed, then fades out.
 		Invoke("ShowLogo",showLogoDelay);
@@ -32,11 +32,11 @@ public class ScreenFader : MonoBehaviour {
 	{
 		if (up)
 		{
-			image.color = Color.Lerp (image.color, colorBlack, fadeSpeed * Time.deltaTime);
+			image.color = Color.Lerp (image.color, colorOpaque, fadeSpeed * Time.deltaTime);
 		}
 		else
 		{
-			image.color = Color.Lerp (image.color, colorWhite, fadeSpeed * Time.deltaTime);
+			image.color = Color.Lerp (image.color, colorTransparent, fadeSpeed * Time.deltaTime);
 
 			// The next level loads only once alpha is near zero and a level name is set.
 			if(image.color.a <= 0.01f && nextLevelName != null && !nextLevelName.Equals(string.Empty))
