@@ -13,7 +13,7 @@ public class CoverManager : MonoBehaviour
 
         // Collects the active Cover components once, in Awake. Covers enabled or created later are
         // not included.
-        cover = (FindObjectsOfType(typeof(Cover)) as Cover[]);
+        cover = FindObjectsOfType(typeof(Cover)) as Cover[];
 	}
 	
 	// Update is called once per frame

@@ -131,7 +131,7 @@ public class GameManager : MonoBehaviour
         if (sKit.currentCountUse != 0)
         {
             kitIcon.SetActive(true);
-            fillKit.fillAmount = (float)sKit.currentCountUse / (float)sKit.allCountUse;
+            fillKit.fillAmount = (float)sKit.currentCountUse / sKit.allCountUse;
             fillKit.color = sKit.color;
         }
 
@@ -140,7 +140,7 @@ public class GameManager : MonoBehaviour
         if (bKit.currentCountUse != 0)
         {
             kitIcon.SetActive(true);
-            fillKit.fillAmount = (float)bKit.currentCountUse / (float)bKit.allCountUse;
+            fillKit.fillAmount = (float)bKit.currentCountUse / bKit.allCountUse;
             fillKit.color = bKit.color;
         }
 
@@ -413,7 +413,7 @@ public class GameManager : MonoBehaviour
             {
                 sKit.currentCountUse -= 1;
                 player.Health += sKit.heal;
-                fillKit.fillAmount = (float)sKit.currentCountUse / (float)sKit.allCountUse;
+                fillKit.fillAmount = (float)sKit.currentCountUse / sKit.allCountUse;
                 AudioManager.instance.reload.PlayOneShot(medkit);
                 if (player.Health > player.MaxHealth)
                 {
@@ -430,7 +430,7 @@ public class GameManager : MonoBehaviour
             {
                 bKit.currentCountUse -= 1;
                 player.Health += bKit.heal;
-                fillKit.fillAmount = (float)bKit.currentCountUse / (float)bKit.allCountUse;
+                fillKit.fillAmount = (float)bKit.currentCountUse / bKit.allCountUse;
                 AudioManager.instance.reload.PlayOneShot(medkit);
                 if (player.Health > player.MaxHealth)
                 {

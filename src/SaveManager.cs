@@ -242,12 +242,7 @@ public class SaveManager : MonoBehaviour
 
         foreach (GameObject go in objects)
         {
-            bool act = false;
-            if (go != null && go.activeSelf)
-            {
-                act = true;
-            }
-            else act = false;
+            bool act = go != null && go.activeSelf;
             // A null entry in objects is still given an ID, with active false, so later IDs do not
             // shift.
             Saving save = new Saving(id, act, false, go, null);
