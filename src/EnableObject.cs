@@ -37,28 +37,28 @@ public class EnableObject : MonoBehaviour
             switch (ID)
             {
                 case 2:
-                    Analytics.CustomEvent("sector_2_reached");
+                    Analytics.CustomEvent(AnalyticsEvent.SECTOR_2_REACHED);
                     break;
                 case 3:
-                    Analytics.CustomEvent("sector_3_reached");
+                    Analytics.CustomEvent(AnalyticsEvent.SECTOR_3_REACHED);
                     break;
                 case 4:
-                    Analytics.CustomEvent("mission_3_sec_1");
+                    Analytics.CustomEvent(AnalyticsEvent.MISSION_3_SEC_1);
                     break;
                 case 5:
-                    Analytics.CustomEvent("mission_3_sec_2");
+                    Analytics.CustomEvent(AnalyticsEvent.MISSION_3_SEC_2);
                     break;
                 case 6:
-                    Analytics.CustomEvent("mission_3_sec_3");
+                    Analytics.CustomEvent(AnalyticsEvent.MISSION_3_SEC_3);
                     break;
                 case 7:
-                    Analytics.CustomEvent("mission_3_sec_4");
+                    Analytics.CustomEvent(AnalyticsEvent.MISSION_3_SEC_4);
                     break;
                 case 8:
-                    Analytics.CustomEvent("secret_1");
+                    Analytics.CustomEvent(AnalyticsEvent.SECRET_1);
                     break;
                 case 9:
-                    Analytics.CustomEvent("secret_2");
+                    Analytics.CustomEvent(AnalyticsEvent.SECRET_2);
                     break;
             }
 

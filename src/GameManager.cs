@@ -278,7 +278,7 @@ public class GameManager : MonoBehaviour
                 {
                     curFuel = maxFuel;
                 }
-                Analytics.CustomEvent("refill");
+                Analytics.CustomEvent(AnalyticsEvent.REFILL);
 
             }
             else
@@ -308,7 +308,7 @@ public class GameManager : MonoBehaviour
                     car.Health = car.MaxHealth;
                 }
 
-                Analytics.CustomEvent("repair");
+                Analytics.CustomEvent(AnalyticsEvent.REPAIR);
             }
             else
             {
@@ -337,7 +337,7 @@ public class GameManager : MonoBehaviour
                     player.Health = player.MaxHealth;
                 }
 
-                Analytics.CustomEvent("health_in_hospital");
+                Analytics.CustomEvent(AnalyticsEvent.HEALTH_IN_HOSPITAL);
             }
             else
             {
@@ -368,7 +368,7 @@ public class GameManager : MonoBehaviour
             ShopManager.instanse.smallFirstAidKit.SetActive(false);
             ShopManager.instanse.bigFirstAidKit.SetActive(false);
 
-            Analytics.CustomEvent("small_aid_kit");
+            Analytics.CustomEvent(AnalyticsEvent.SMALL_AID_KIT);
         }
         else
         {
@@ -394,7 +394,7 @@ public class GameManager : MonoBehaviour
             ShopManager.instanse.smallFirstAidKit.SetActive(false);
             ShopManager.instanse.bigFirstAidKit.SetActive(false);
 
-            Analytics.CustomEvent("big_aid_kit");
+            Analytics.CustomEvent(AnalyticsEvent.BIG_AID_KIT);
         }
         else
         {
@@ -460,7 +460,7 @@ public class GameManager : MonoBehaviour
             ShopManager.instanse.ammoRifle.SetActive(true);
             ShopManager.instanse.rifleAmmoText.SetActive(true);
 
-            Analytics.CustomEvent("rifle");
+            Analytics.CustomEvent(AnalyticsEvent.RIFLE);
         }
         else
         {
@@ -477,7 +477,7 @@ public class GameManager : MonoBehaviour
         {
             DropCoin(3);
             player.GetComponent<CharacterMotor>().Weapons[1].Gun.Ammo += 30;
-            Analytics.CustomEvent("rifle_ammo");
+            Analytics.CustomEvent(AnalyticsEvent.RIFLE_AMMO);
         }
         else
         {
@@ -493,7 +493,7 @@ public class GameManager : MonoBehaviour
             player.GetComponent<CharacterMotor>().Grenade.Ammo += 1;
             grenadeIcon.SetActive(true);
             ShopManager.instanse.grenAmmoText.SetActive(true);
-            Analytics.CustomEvent("grenade_ammo");
+            Analytics.CustomEvent(AnalyticsEvent.GRENADE_AMMO);
         }
         else
         {
@@ -535,7 +535,7 @@ public class GameManager : MonoBehaviour
                     break;
             }
 
-            Analytics.CustomEvent("deliver");
+            Analytics.CustomEvent(AnalyticsEvent.DELIVER);
         }
         else
         {
@@ -570,7 +570,7 @@ public class GameManager : MonoBehaviour
 
         ShopManager.instanse.saveGame.SetActive(false);
 
-        Analytics.CustomEvent("save_button");
+        Analytics.CustomEvent(AnalyticsEvent.SAVE_BUTTON);
     }
 
     public void Return()
@@ -611,15 +611,15 @@ public class GameManager : MonoBehaviour
         switch (curMis)
         {
             case 1:
-                Analytics.CustomEvent("start_mission_1");
+                Analytics.CustomEvent(AnalyticsEvent.START_MISSION_1);
                 sectorMis1.SetActive(true);
                 break;
             case 2:
-                Analytics.CustomEvent("start_mission_2");
+                Analytics.CustomEvent(AnalyticsEvent.START_MISSION_2);
                 sectorMis2.SetActive(true);
                 break;
             case 3:
-                Analytics.CustomEvent("start_mission_3");
+                Analytics.CustomEvent(AnalyticsEvent.START_MISSION_3);
                 // Mission 3 turns its sector off, unlike missions 1 and 2, which turn theirs on.
                 sectorMis3.SetActive(false);
                 break;
@@ -758,7 +758,7 @@ public class GameManager : MonoBehaviour
                         TakeCoin(10);
                         curMis++;
 
-                        Analytics.CustomEvent("finish_mission_0");
+                        Analytics.CustomEvent(AnalyticsEvent.FINISH_MISSION_0);
                         StartCoroutine(MissionSuccess(0, 6f));
                     }
                     break;
@@ -771,7 +771,7 @@ public class GameManager : MonoBehaviour
                         TakeCoin(25);
                         curMis++;
 
-                        Analytics.CustomEvent("finish_mission_1");
+                        Analytics.CustomEvent(AnalyticsEvent.FINISH_MISSION_1);
                         StartCoroutine(MissionSuccess(1, 6f));
                     }
                     break;
@@ -783,7 +783,7 @@ public class GameManager : MonoBehaviour
                         TakeCoin(50);
                         curMis++;
 
-                        Analytics.CustomEvent("finish_mission_2");
+                        Analytics.CustomEvent(AnalyticsEvent.FINISH_MISSION_2);
                         StartCoroutine(MissionSuccess(2, 6f));
                     }
                     break;
@@ -795,7 +795,7 @@ public class GameManager : MonoBehaviour
                         TakeCoin(100);
                         curMis++;
 
-                        Analytics.CustomEvent("finish_mission_3");
+                        Analytics.CustomEvent(AnalyticsEvent.FINISH_MISSION_3);
                         StartCoroutine(MissionSuccess(3, 6f));
                     }
                     break;

@@ -456,7 +456,7 @@ public class SaveManager : MonoBehaviour
             GameManager.instance.curEnMis3 = gameValue.curEnMis3;
             GameManager.instance.curEnSec = gameValue.curEnSec;
 
-            Analytics.CustomEvent("new_game");
+            Analytics.CustomEvent(AnalyticsEvent.NEW_GAME);
         }
 
         foreach (Saving save in saveObjs)

@@ -14,12 +14,12 @@ public class Utils : MonoBehaviour {
 		{
 			// last=true stores Save 0 and last=false stores Save 1. Both then load level_1.
 			PlayerPrefs.SetInt("Save", 0);
-			UnityEngine.Analytics.Analytics.CustomEvent("load_last_save");
+			UnityEngine.Analytics.Analytics.CustomEvent(AnalyticsEvent.LOAD_LAST_SAVE);
 		}
 		else
 		{
 			PlayerPrefs.SetInt("Save", 1);
-			UnityEngine.Analytics.Analytics.CustomEvent("load_start_mission");
+			UnityEngine.Analytics.Analytics.CustomEvent(AnalyticsEvent.LOAD_START_MISSION);
 		}
 		SceneManager.LoadScene("level_1");
 	}
@@ -47,7 +47,7 @@ public class Utils : MonoBehaviour {
 			yield return new WaitForEndOfFrame();
 			SceneManager.LoadScene("level_1");
 			
-			UnityEngine.Analytics.Analytics.CustomEvent("new_game");
+			UnityEngine.Analytics.Analytics.CustomEvent(AnalyticsEvent.NEW_GAME);
 			break;
 		case 1: 
 			PlayerPrefs.SetInt("Save", 0);
